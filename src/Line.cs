@@ -31,6 +31,8 @@ public class Line : MonoBehaviour {
     UpDownDummy upDonwDummy;
 
     public GameObject obstacleTemp;
+    // The dummy that this line's Ellipse or UpDown obstacle follows.
+    GameObject dummyTemp;
 
     public void Initialize(int x, int y)
     {
@@ -85,6 +87,7 @@ public class Line : MonoBehaviour {
                 edTemp.transform.localScale = new Vector3(1f, 1f, 1f);
                 edTemp.transform.localPosition = Vector3.zero;
                 edTemp.gameObject.SetActive(true);
+                lineManager.lineArray[Y, 1].dummyTemp = edTemp.gameObject;
 
                 // The obstacle copies the dummy child's position every frame instead of animating
                 // itself.
@@ -102,6 +105,7 @@ public class Line : MonoBehaviour {
                 upDownDummy.transform.localScale = new Vector3(1f, 1f, 1f);
                 upDownDummy.transform.localPosition = Vector3.zero;
                 upDownDummy.gameObject.SetActive(true);
+                lineManager.lineArray[Y, 1].dummyTemp = upDownDummy.gameObject;
 
                 upDown.GetComponent<GameOverObject>().dummy = upDownDummy.upDownDummyChild;
                 break;
@@ -115,6 +119,10 @@ public class Line : MonoBehaviour {
         {
             // Only the last obstacle stored on this line is destroyed.
             Destroy(obstacleTemp);
+        }
+        if (dummyTemp != null)
+        {
+            Destroy(dummyTemp);
         }
         // Deactivated lines are reactivated by GenerateObstacle when an obstacle is placed on
         // them.

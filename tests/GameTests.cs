@@ -77,6 +77,9 @@ public class GameTests
             // Shown are the lines that hold an obstacle, as their child.
             Assert.All(row, l => Assert.Equal(l.gameObject.activeSelf, l.obstacleTemp?.transform.parent == l.transform));
             GameObject obstacle = row.Select(l => l.obstacleTemp).SingleOrDefault(o => o != null);
+            Enemy enemy = EnemyOf(y);
+            Assert.Equal(Enum.IsDefined(typeof(Enemy.Type), t.ToString()) ? t.ToString() : null, enemy?.EnemyType.ToString());
+            Assert.True(enemy == null || At(Lines[y, LaneOf(y, t)]).x == At(enemy).x);
             if (t == Line.Type.Large)
             {
                 // Between two of the lanes at -150, 0 and 150.
@@ -93,10 +96,11 @@ public class GameTests
                 dummy.transform.localPosition = new Vector3(30, 10, 0);
                 Engine.Frame(cFrame);
                 Near(dummy.transform.position, obstacle.transform.position);
+                // Reset removes the dummy with the obstacle.
+                row[1].Reset();
+                Engine.Frame(cFrame);
+                Assert.True(dummy == null);
             }
-            Enemy enemy = EnemyOf(y);
-            Assert.Equal(Enum.IsDefined(typeof(Enemy.Type), t.ToString()) ? t.ToString() : null, enemy?.EnemyType.ToString());
-            Assert.True(enemy == null || At(Lines[y, LaneOf(y, t)]).x == At(enemy).x);
         }
     }
 
