@@ -92,11 +92,11 @@ public class Line : MonoBehaviour {
                 // The obstacle copies the dummy child's position every frame instead of animating
                 // itself.
                 ellipse.GetComponent<GameOverObject>().dummy = edTemp.ellipseDummyChild;
-                float limeEllipse = Random.Range(0f, 1f);
+                float timeEllipse = Random.Range(0f, 1f);
 
                 // The Animator sits on the child's parent; a random normalized time staggers
                 // ellipses.
-                edTemp.ellipseDummyChild.transform.parent.gameObject.GetComponent<Animator>().Play("Ellipse Dummy", 0, limeEllipse);
+                edTemp.ellipseDummyChild.transform.parent.gameObject.GetComponent<Animator>().Play("Ellipse Dummy", 0, timeEllipse);
                 break;
             case Type.UpDown:
                 GameObject upDown = GenerateObstacle(obstacleList[(int)t - 1], 1, t);
@@ -131,17 +131,17 @@ public class Line : MonoBehaviour {
 
     GameObject GenerateObstacle(GameObject go, int x, Type t)
     {
-        GameObject gameObject = Instantiate(go);
-        gameObject.transform.transform.SetParent(lineManager.lineArray[Y,x].transform, true);
-        gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+        GameObject obstacle = Instantiate(go);
+        obstacle.transform.SetParent(lineManager.lineArray[Y,x].transform, true);
+        obstacle.transform.localScale = new Vector3(1f, 1f, 1f);
         // Keeps the prefab's own local offset inside the lane.
-        gameObject.transform.localPosition = go.transform.localPosition;
+        obstacle.transform.localPosition = go.transform.localPosition;
 
-        gameObject.gameObject.name = go.gameObject.name;
+        obstacle.name = go.name;
 
-        gameObject.gameObject.SetActive(true);
+        obstacle.SetActive(true);
         // Stored on the target line, which Reset later uses to destroy it.
-        lineManager.lineArray[Y, x].obstacleTemp = gameObject;
+        lineManager.lineArray[Y, x].obstacleTemp = obstacle;
 
         // Lineに障害物が置かれてる情報を記憶
         lineManager.lineArray[Y, x].LineType = t;
@@ -152,7 +152,7 @@ public class Line : MonoBehaviour {
             lineManager.lineArray[Y, x].gameObject.SetActive(true);
         }
        
-        return gameObject;
+        return obstacle;
     }
 
 }
