@@ -8,7 +8,7 @@ public class Fragment : MonoBehaviour
     Vector3 target;
     bool firstFlg;
     float speed = 0.2f;
-    float @add;
+    float add;
     float aSpeed = 1.5f;
 
     // Use this for initialization
@@ -65,10 +65,10 @@ public class Fragment : MonoBehaviour
         firstTimer -= Time.deltaTime;
         
         // Each call turns the heading a little further, curving the path.
-        @add += (0.008f);
+        add += 0.008f;
 
         // 角度をラジアンに
-        float a = angle * (Mathf.Deg2Rad) + @add;
+        float a = angle * Mathf.Deg2Rad + add;
 
         // ラジアンから x,y を求める
         Vector3 v = new Vector3(Mathf.Cos(a), Mathf.Sin(a), 0);
